@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using WPFRecorderInteropTypes.DataTypes;
+
+namespace CamtasiaRecorder.Camera
+{
+    public interface ICameraFormatProvider
+    {
+        List<CameraFormat> RetrieveCameraFormats(string cameraName);
+    }
+}

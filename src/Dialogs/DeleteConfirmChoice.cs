@@ -1,0 +1,8 @@
+namespace CamtasiaRecorder.Dialogs
+{
+    public enum DeleteConfirmChoice
+    {
+        Delete,
+        DoNotDelete,
+    }
+}

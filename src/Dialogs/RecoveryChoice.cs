@@ -1,0 +1,9 @@
+namespace CamtasiaRecorder.Dialogs
+{
+    public enum RecoveryChoice
+    {
+        Recover,
+        Delete,
+        Ignore
+    }
+}

@@ -1,0 +1,7 @@
+namespace CamtasiaRecorder.FileManager
+{
+    public interface IEditorLauncher
+    {
+        void LaunchEditor(string filePath);
+    }
+}

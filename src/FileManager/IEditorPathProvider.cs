@@ -1,0 +1,9 @@
+using EditionConstantsCS;
+
+namespace CamtasiaRecorder.FileManager
+{
+    public interface IEditorPathProvider
+    {
+        string EditorExePath(IRegistryKey registryKey);
+    }
+}

@@ -1,0 +1,7 @@
+namespace CamtasiaRecorder.FileManager
+{
+    public interface IRecorderFileNameRulePicker
+    {
+        IRecordingFileNameRule GetPicker();
+    }
+}

@@ -1,0 +1,7 @@
+namespace CamtasiaRecorder.FileManager
+{
+    public interface IRecordingFileNameRule
+    {
+        string CreateFileName();
+    }
+}

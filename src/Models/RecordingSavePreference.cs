@@ -1,0 +1,12 @@
+namespace CamtasiaRecorder.Models
+{
+    /// <summary>
+    /// PromptForSaving shows a save dialog, while AutoGenerateFileName names the file through an
+    /// IRecordingFileNameRule.
+    /// </summary>
+    public enum RecordingSavePreference
+    {
+        AutoGenerateFileName,
+        PromptForSaving
+    }
+}

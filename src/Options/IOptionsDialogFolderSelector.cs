@@ -1,0 +1,7 @@
+namespace CamtasiaRecorder.Options
+{
+    public interface IOptionsDialogFolderSelector
+    {
+        string BrowseFolder(string rootDirectory);
+    }
+}

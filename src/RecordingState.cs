@@ -1,0 +1,13 @@
+namespace CamtasiaRecorder
+{
+    /// <summary>
+    /// Paused sits between Stopped and Recording, and ToggleRecordingStateCommand switches between
+    /// these states.
+    /// </summary>
+    public enum RecordingState
+    {
+        Stopped,
+        Paused,
+        Recording
+    }
+}

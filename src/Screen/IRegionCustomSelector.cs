@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace CamtasiaRecorder.Screen
+{
+    public interface IRegionCustomSelector
+    {
+        Task<RegionCustomSelectionResult> GetSelectionAsync();
+    }
+}

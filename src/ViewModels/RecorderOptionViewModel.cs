@@ -1,0 +1,18 @@
+using Prism.Mvvm;
+
+namespace CamtasiaRecorder.ViewModels
+{
+    /// <summary>
+    /// Base for every options page; Title raises change notification for binding.
+    /// </summary>
+    public abstract class RecorderOptionViewModel : BindableBase
+    {
+        private string _title;
+        public string Title
+        {
+            get { return _title; }
+            set { this.SetProperty(ref _title, value); }
+        }
+
+    }
+}
