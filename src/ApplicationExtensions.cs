@@ -10,7 +10,7 @@ namespace CamtasiaRecorder
         {
             // Returns null while the main window is not loaded, because using an unloaded window
             // as owner fails.
-            if (!@this.MainWindow.IsLoaded)
+            if (@this.MainWindow?.IsLoaded != true)
                 return null;
             return @this.MainWindow;
         }

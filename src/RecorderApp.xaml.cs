@@ -21,6 +21,20 @@ using WPFSharedFiles.Shortcuts;
 using WPFSharedFiles.SingleInstance;
 using CamtasiaRecorder.Screen;
 using CamtasiaRecorder.Camera;
+using CamtasiaRecorder.CommandLine;
+using CamtasiaRecorder.Core;
+using CamtasiaRecorder.Dialogs;
+using CamtasiaRecorder.ErrorHandler;
+using CamtasiaRecorder.RecordingUI;
+using CamtasiaRecorder.ViewModels;
+using CamtasiaRecorder.Views;
+using SystemInterface.IO;
+using SystemInterface.Microsoft.Win32;
+using WPFSharedFiles;
+using WPFSharedFiles.CommandLine;
+using WPFSharedFiles.Dialogs;
+using WPFSharedFiles.Logging;
+using WPFSharedFiles.Registry;
 
 namespace CamtasiaRecorder
 {
@@ -72,6 +86,81 @@ namespace CamtasiaRecorder
         }
 
         /// <summary>
+        /// The composition root: maps every interface a resolved constructor takes to its class.
+        /// Whatever holds state that several parts share is registered as one instance.
+        /// </summary>
+        protected override void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            // System and shared library services.
+            containerRegistry.Register<IRegistry, RegistryWrap>();
+            containerRegistry.Register<IFile, FileWrap>();
+            containerRegistry.Register<IDirectory, DirectoryWrap>();
+            containerRegistry.Register<IRegistryManager, RegistryManager>();
+            containerRegistry.Register<IErrorLogger, ErrorLogger>();
+            containerRegistry.Register<IUniqueNameCreator, UniqueNameCreator>();
+            containerRegistry.Register<IProcessWrapper, ProcessWrapper>();
+            containerRegistry.Register<ITimerWrapperFactory, TimerWrapperFactory>();
+            containerRegistry.Register<ISaveFileDialogWrapper, SaveFileDialogWrapper>();
+            containerRegistry.Register<IApplicationMainWindowWrapper, ApplicationMainWindowWrapper>();
+            containerRegistry.Register<IMutexNameProvider, RecorderMutexNameProvider>();
+            containerRegistry.Register<ISingleInstanceDialogDisplayer, RecorderSingleInstanceDialogDisplayer>();
+            containerRegistry.Register<ICommandLineArgHandler, RecorderCommandLineHandler>();
+            containerRegistry.RegisterSingleton<FirstInstance>();
+
+            // The capture engine and the recorder's shared state.
+            containerRegistry.RegisterSingleton<IRecorderGate, RecorderGate>();
+            containerRegistry.Register<IRecorderUrlLauncherGate, RecorderUrlLauncherGate>();
+            containerRegistry.RegisterSingleton<IRecorderConfig, RecorderConfig>();
+            containerRegistry.RegisterSingleton<RecorderOptions>();
+            containerRegistry.Register<IOptionsRepository, RegistryOptionsRepository>();
+            containerRegistry.RegisterSingleton<IRecorderCommands, RecorderCommands>();
+            containerRegistry.Register<IRecorderDialogDisplayer, RecorderDialogDisplayer>();
+            containerRegistry.RegisterSingleton<SDKErrorHandler>();
+
+            // Hotkeys.
+            containerRegistry.Register<IHotKeySystemWrapper, HotKeySystemWrapper>();
+            containerRegistry.RegisterSingleton<IHotKeyRegistrar, HotKeyRegistrar>();
+            containerRegistry.RegisterSingleton<IHotKeyBroker, HotKeyBroker>();
+            containerRegistry.Register<IHotKeyDialogHelper, HotKeyDialogHelper>();
+
+            // Files, saving and crash recovery; CrashRecovery serves both of its interfaces.
+            containerRegistry.RegisterSingleton<CrashRecovery>();
+            containerRegistry.Register<ICrashRecovery, CrashRecovery>();
+            containerRegistry.Register<ICrashRecoveryState, CrashRecovery>();
+            containerRegistry.RegisterSingleton<ITempTrecFile, TempTrecFile>();
+            containerRegistry.Register<IRecordingFileManager, RecordingFileManager>();
+            containerRegistry.Register<IRecorderFileNameRulePicker, RecorderFileNameRulePicker>();
+            containerRegistry.Register<IEditorLauncher, EditorLauncher>();
+            containerRegistry.Register<IEditorPathProvider, EditorPathProvider>();
+
+            // The streams and the screen region.
+            containerRegistry.RegisterSingleton<ScreenViewModel>();
+            containerRegistry.RegisterSingleton<CameraViewModel>();
+            containerRegistry.RegisterSingleton<MicrophoneViewModel>();
+            containerRegistry.RegisterSingleton<SystemAudioViewModel>();
+            containerRegistry.RegisterSingleton<ScreenSizesViewModel>();
+            containerRegistry.RegisterSingleton<CameraPreviewController>();
+            containerRegistry.Register<ICameraFormatProvider, CameraFormatProvider>();
+            containerRegistry.RegisterSingleton<IScreenInfoProvider, ScreenInfoProvider>();
+            containerRegistry.Register<IRegionCustomSelector, RegionCustomSelector>();
+            containerRegistry.Register<IMouseUtils, MouseUtils>();
+            containerRegistry.RegisterSingleton<RegionSelectionWindow>();
+
+            // The main window and the windows shown while recording.
+            containerRegistry.RegisterSingleton<RecorderWindowViewModel>();
+            containerRegistry.RegisterSingleton<DurationDisplayViewModel>();
+            containerRegistry.Register<IRecordingWindowController, RecordingWindowController>();
+            containerRegistry.RegisterSingleton<IRecordingWindowDisplayer, RecordingWindowDisplayer>();
+            containerRegistry.Register<IWindowFactory, WindowFactory>();
+            containerRegistry.RegisterInstance<RecorderWindowCreatorFunc>(type => (Window)Container.Resolve(type));
+
+            // The options dialog.
+            containerRegistry.Register<IOptionsViewModelFactory, OptionsViewModelFactory>();
+            containerRegistry.Register<IOptionsDialogFolderSelector, OptionsDialogFolderSelector>();
+            containerRegistry.RegisterDialog<OptionsDialogView, OptionsDialogViewModel>(RecorderDialogNames.OptionsDialog);
+        }
+
+        /// <summary>
         /// Special logic to handle message windows.  Hot keys registered in this are registered with the main window
         /// </summary>
         /// <param name="sender"></param>
@@ -98,8 +187,8 @@ namespace CamtasiaRecorder
 
             // Both hotkeys bind to composite commands, so whatever registers into them later still
             // receives the key press.
-            hotKeyBroker.RegisterHotKey(recordShortcut.Key, recordShortcut.Modifiers, recorderCommands.ToggleRecordingStateCommand, Properties.Resources.IDS_Shortcut_RecordPauseResume);
-            hotKeyBroker.RegisterHotKey(stopShortcut.Key, stopShortcut.Modifiers, recorderCommands.StopRecordingCommand, Properties.Resources.IDS_Shortcut_Stop);
+            hotKeyBroker.RegisterHotKey(recordShortcut.Key, recordShortcut.Modifiers, recorderCommands.ToggleRecordingStateCommand, CamtasiaRecorder.Properties.Resources.IDS_Shortcut_RecordPauseResume);
+            hotKeyBroker.RegisterHotKey(stopShortcut.Key, stopShortcut.Modifiers, recorderCommands.StopRecordingCommand, CamtasiaRecorder.Properties.Resources.IDS_Shortcut_Stop);
         }
 
         /// <summary>

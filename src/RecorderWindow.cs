@@ -47,7 +47,7 @@ namespace CamtasiaRecorder
             RecorderWindowViewModel vm = DataContext as RecorderWindowViewModel;
             // A minimized window is restored only when not recording, so the hidden recording
             // state is kept.
-            if (_logic.ShouldRestoreWindow(WindowState, vm.RecordingState != RecordingState.NotRecording))
+            if (_logic.ShouldRestoreWindow(WindowState, vm.RecordingState != RecordingState.Stopped))
                 WindowState = WindowState.Normal;
         }
 

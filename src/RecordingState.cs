@@ -8,6 +8,7 @@ namespace CamtasiaRecorder
     {
         Stopped,
         Paused,
-        Recording
+        Recording,
+        WaitForCountDown
     }
 }

@@ -97,7 +97,7 @@ namespace CamtasiaRecorder.FileManager
                     else
                     {
                         var confirmResult = _dialogDisplayer.ConfirmDeleteAfterSaveIsCancelled();
-                        if (confirmResult == ConfirmResult.Delete)
+                        if (confirmResult == DeleteConfirmChoice.Delete)
                         {
                             _crashRecovery.DeleteTempRecordingDirectory();
                             wasSaved = true;

@@ -42,7 +42,7 @@ namespace CamtasiaRecorder.FileManager
             AutoFileNameGenerationRule autoFileName = new AutoFileNameGenerationRule(_uniqueNameCreator, _recorderOptions);
             switch(preference.Value)
             {
-                case RecordingSavePreference.AutoGenerateFilename:
+                case RecordingSavePreference.AutoGenerateFileName:
                     var path = _recorderOptions.Get<string>(OptionIds.DefaultOutputFolder).Value;
                     if (!_directory.Exists(path))
                     {

@@ -11,11 +11,8 @@ using System.Windows.Input;
 using WPFCommonViewModel.Command;
 using WPFRecorderInteropTypes;
 using WPFRecorderInteropTypes.EventArg;
-using WPFCommonViewModel.Command.KeyboardShortcuts;
-using WPFCommonViewModel.Events;
 using CamtasiaRecorder.Events;
 using CamtasiaRecorder.Properties;
-using ApplicationCommands = CamtasiaRecorder.Main.ApplicationCommands;
 
 namespace CamtasiaRecorder.Microphone
 {

@@ -1,5 +1,6 @@
 using CamtasiaRecorder.Camera;
 using CamtasiaRecorder.HotKeys;
+using CamtasiaRecorder.Models;
 using CamtasiaRecorder.Properties;
 using CamtasiaRecorder.ViewModels;
 using System;

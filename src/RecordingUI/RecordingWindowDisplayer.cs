@@ -112,7 +112,7 @@ namespace CamtasiaRecorder.RecordingUI
 
         public void CloseCountDownWindow()
         {
-            _countDownWindow.SetIsAnimationEnabled(false);
+            WindowExtensions.SetIsAnimationEnabled(_countDownWindow, false);
             _countDownWindow?.Close();
             _countDownWindow = null;
         }

@@ -1,10 +1,10 @@
 using System.Windows;
-using TechSmith.Win32;
+using ObsaDex.Win32;
 
 namespace CamtasiaRecorder.Screen
 {
     /// <summary>
-    /// Implementation of IMouseUtils that wraps calls to TechSmith.Win32.MouseUtils.
+    /// Implementation of IMouseUtils that wraps calls to ObsaDex.Win32.MouseUtils.
     /// </summary>
     public class MouseUtils : IMouseUtils
     {
@@ -15,7 +15,7 @@ namespace CamtasiaRecorder.Screen
         {
             // Thin pass-through so callers can depend on IMouseUtils instead of the static Win32
             // helper.
-            return TechSmith.Win32.MouseUtils.GetMousePosition();
+            return ObsaDex.Win32.MouseUtils.GetMousePosition();
         }
 
         /// <summary>
@@ -23,7 +23,7 @@ namespace CamtasiaRecorder.Screen
         /// </summary>
         public void SetMousePosition(System.Windows.Point pt)
         {
-            TechSmith.Win32.MouseUtils.SetMousePosition(pt);
+            ObsaDex.Win32.MouseUtils.SetMousePosition(pt);
         }
     }
 }

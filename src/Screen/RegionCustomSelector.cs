@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using Selection;
 using Selection.UI;
-using TechSmith.Win32;
+using ObsaDex.Win32;
 using System.Threading.Tasks;
 
 namespace CamtasiaRecorder.Screen

@@ -6,7 +6,7 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using CamtasiaRecorder.Events;
 using Prism.Events;
-using TechSmith.Win32;
+using ObsaDex.Win32;
 
 namespace CamtasiaRecorder.Screen
 {
@@ -76,8 +76,8 @@ namespace CamtasiaRecorder.Screen
         {
             // To avoid a flash of the old size when the selection changes, move the window now (even though we don't know
             // that this change is right, it's only a temporary move to be fixed momentarily).
-            TechSmith.Win32.User32.MoveWindow(_hwnd, rect.Left + 1, rect.Top, rect.Width - 1, rect.Height, false);
-            TechSmith.Win32.User32.MoveWindow(_hwnd, rect.Left, rect.Top, rect.Width, rect.Height, true);
+            ObsaDex.Win32.User32.MoveWindow(_hwnd, rect.Left + 1, rect.Top, rect.Width - 1, rect.Height, false);
+            ObsaDex.Win32.User32.MoveWindow(_hwnd, rect.Left, rect.Top, rect.Width, rect.Height, true);
         }
 
         private void RegionSelectionWindow_SourceInitialized(object sender, EventArgs e)
@@ -97,7 +97,7 @@ namespace CamtasiaRecorder.Screen
             switch ((WindowMessage)msg)
             {
                 case WindowMessage.WM_NCHITTEST:
-                    TechSmith.Win32.User32.GetWindowRect(hwnd, out RECT r);
+                    ObsaDex.Win32.User32.GetWindowRect(hwnd, out RECT r);
                     var rect = r.ToRectangle();
 
                     var dpi = VisualTreeHelper.GetDpi(this);

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using Prism.Events;
 using CamtasiaRecorder.Events;
-using TechSmith.Win32;
+using ObsaDex.Win32;
 
 namespace CamtasiaRecorder.Screen
 {

@@ -7,7 +7,7 @@ using Prism.Events;
 using CamtasiaRecorder.Events;
 using Microsoft.Win32;
 using System.Diagnostics.CodeAnalysis;
-using TechSmith.Win32;
+using ObsaDex.Win32;
 
 namespace CamtasiaRecorder.Screen
 {

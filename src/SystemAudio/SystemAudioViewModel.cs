@@ -8,10 +8,8 @@ using System.Windows.Input;
 using WPFCommonViewModel.Command;
 using WPFRecorderInteropTypes;
 using WPFRecorderInteropTypes.EventArg;
-using WPFCommonViewModel.Command.KeyboardShortcuts;
 using CamtasiaRecorder.Events;
 using CamtasiaRecorder.Properties;
-using WPFCommonViewModel.Events;
 
 namespace CamtasiaRecorder.SystemAudio
 {
