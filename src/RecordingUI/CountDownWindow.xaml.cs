@@ -36,6 +36,8 @@ namespace CamtasiaRecorder.RecordingUI
             {
                 ShortcutHintViewbox.Visibility = Visibility.Hidden;
             }
+            // The count starts once the window is on screen; nothing else starts it.
+            (DataContext as CountDownWindowViewModel)?.StartCountDownCommand.Execute(null);
         }
     }
 }
