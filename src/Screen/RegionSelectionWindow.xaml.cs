@@ -87,6 +87,7 @@ namespace CamtasiaRecorder.Screen
             _hwnd = new WindowInteropHelper(this).Handle;
             RemoveMaximizeStyle(_hwnd);
             HwndSource.FromHwnd(_hwnd).AddHook(new HwndSourceHook(WndProc));
+            MoveThisWindow(((ScreenViewModel)DataContext).CaptureRectInPixel);
         }
 
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "We don't use wParam. We can remove it from the signature in the future. If we start using this, we need to add a null check.")]
