@@ -1,5 +1,8 @@
 using System.Windows;
 using CamtasiaRecorder;
+using CamtasiaRecorder.CommandLine;
+using CamtasiaRecorder.Events;
+using Prism.Events;
 using Xunit;
 
 namespace Recorder.Tests
@@ -9,6 +12,18 @@ namespace Recorder.Tests
     /// </summary>
     public class LaterLaunchTests
     {
+        [Fact]
+        public void ALaterLaunchAsksToShowTheRecorder()
+        {
+            var events = new EventAggregator();
+            var asked = 0;
+            events.GetEvent<ShowRecorderFromCommandLineEvent>().Subscribe(() => asked++);
+
+            new RecorderCommandLineHandler(events).HandleArgs(new string[0]);
+
+            Assert.Equal(1, asked);
+        }
+
         [Theory]
         [InlineData(WindowState.Minimized, false, true)]
         [InlineData(WindowState.Minimized, true, false)]
