@@ -1,5 +1,4 @@
 // Replacement for the shared edition constants library: IRegistryKey over a .NET RegistryKey.
-using System;
 using Microsoft.Win32;
 
 namespace EditionConstantsCS
@@ -12,11 +11,11 @@ namespace EditionConstantsCS
         private readonly RegistryKey _key;
 
         /// <summary>
-        /// Wraps the given key.
+        /// Wraps the given key; a root key that this system lacks (null) has no subkeys.
         /// </summary>
         public RegistryKeyWrapper(RegistryKey key)
         {
-            _key = key ?? throw new ArgumentNullException(nameof(key));
+            _key = key;
         }
 
         /// <summary>
@@ -24,7 +23,7 @@ namespace EditionConstantsCS
         /// </summary>
         public IRegistryKey OpenSubKey(string name, bool writable)
         {
-            RegistryKey subKey = _key.OpenSubKey(name, writable);
+            RegistryKey subKey = _key?.OpenSubKey(name, writable);
             return subKey == null ? null : new RegistryKeyWrapper(subKey);
         }
 

@@ -59,12 +59,6 @@ namespace Recorder.Tests
         public readonly string TempFolder;
         public readonly string TempFile;
 
-        /// <summary>
-        /// The editor launcher opens the machine registry itself; off Windows that root is null, so
-        /// it logs the failure and starts nothing.
-        /// </summary>
-        public static readonly bool EditorStarts = OperatingSystem.IsWindows();
-
         public RecorderRig()
         {
             var root = Path.Combine(Path.GetTempPath(), "rig-" + Guid.NewGuid());

@@ -47,12 +47,12 @@ namespace Recorder.Tests
                 rig.File.Move(rig.TempFile, saved);
                 rig.Directory.Delete(rig.TempFolder, true);
             });
-            rig.Process.Received(RecorderRig.EditorStarts ? 1 : 0).Start(Arg.Is<ProcessStartInfo>(p =>
+            rig.Process.Received(1).Start(Arg.Is<ProcessStartInfo>(p =>
                 p.FileName == "editor.exe" && p.Arguments == "/r /e \"" + saved + "\""));
             Assert.Equal(RecordingState.Stopped, rig.Vm.RecordingState);
             Assert.True(rig.Vm.ScreenVM.SelectionWindowIsVisible);
             Assert.Equal("", rig.RecoveryLocation);
-            Assert.Equal(RecorderRig.EditorStarts ? 1 : 0, closed);
+            Assert.Equal(1, closed);
         }
 
         [Theory]
@@ -157,7 +157,7 @@ namespace Recorder.Tests
 
             rig.Stop();
 
-            rig.Logger.Received(startFails || !RecorderRig.EditorStarts ? 1 : 0).LogException(Arg.Any<SystemException>());
+            rig.Logger.Received(startFails ? 1 : 0).LogException(Arg.Any<SystemException>());
             Assert.Equal(0, closed);
         }
     }
