@@ -3,6 +3,7 @@ using System.IO;
 using CamtasiaRecorder.Dialogs;
 using CamtasiaRecorder.FileManager;
 using CamtasiaRecorder.Properties;
+using EditionConstantsCS;
 using NSubstitute;
 using SystemInterface.IO;
 using WPFRecorderInteropTypes;
@@ -18,7 +19,7 @@ namespace Recorder.Tests
         private const string Folder = "/tmp/trecRec";
         private static readonly string Recovered = Path.Combine(Folder + Path.DirectorySeparatorChar, "recovered.trec");
 
-        private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
+        private readonly Dictionary<string, Dictionary<string, object>> _keys = new Dictionary<string, Dictionary<string, object>>();
         private readonly IDirectory _directory = Substitute.For<IDirectory>();
         private readonly IFile _file = Substitute.For<IFile>();
         private readonly IRecorderGate _gate = Substitute.For<IRecorderGate>();
@@ -28,13 +29,13 @@ namespace Recorder.Tests
 
         public CrashRecoveryTests()
         {
-            _recovery = new CrashRecovery(RecorderRig.InMemoryRegistry(_values), _directory, _gate);
+            _recovery = new CrashRecovery(StreamRig.Registry(_keys), _directory, _gate);
             _manager = new CrashRecoveryManager(_recovery, _dialogs, _file);
             _recovery.SetRecoveryLocation(Folder);
             _directory.Exists(Folder).Returns(true);
         }
 
-        private string Stored => (string)_values["CrashRecoveryLocation"];
+        private string Stored => (string)_keys[RegistryKeyPathProvider.RecorderRegKeyPath]["CrashRecoveryLocation"];
 
         private void AssertDeleted()
         {

@@ -48,7 +48,7 @@ namespace Recorder.Tests
         public readonly IDialogService DialogService = Substitute.For<IDialogService>();
         public readonly IMouseUtils Mouse = Substitute.For<IMouseUtils>();
         public readonly ITimerWrapper DurationTimer = Substitute.For<ITimerWrapper>();
-        public readonly Dictionary<string, object> RegistryValues = new Dictionary<string, object>();
+        public readonly Dictionary<string, Dictionary<string, object>> RegistryKeys = new Dictionary<string, Dictionary<string, object>>();
         public readonly Dictionary<string, object> StoredOptions = new Dictionary<string, object>();
         public readonly IRegistryManager RegistryManager;
         public readonly RecorderConfig Config;
@@ -75,7 +75,7 @@ namespace Recorder.Tests
             Set(OptionIds.TemporaryStorageFolder, root);
             Set(OptionIds.DefaultOutputFolder, OutputFolder);
 
-            var registry = InMemoryRegistry(RegistryValues);
+            var registry = StreamRig.Registry(RegistryKeys);
             Config = new RecorderConfig(registry);
             Config.ScreenConfig.RecordScreen = true;
             Config.ScreenConfig.CaptureRect = CaptureRect;
@@ -111,7 +111,8 @@ namespace Recorder.Tests
                     Substitute.For<IApplicationMainWindowWrapper>(), Dialogs, Directory));
         }
 
-        public string RecoveryLocation => (string)RegistryValues.GetValueOrDefault("CrashRecoveryLocation");
+        public string RecoveryLocation =>
+            (string)RegistryKeys.GetValueOrDefault(RegistryKeyPathProvider.RecorderRegKeyPath)?.GetValueOrDefault("CrashRecoveryLocation");
 
         public void Set<T>(string id, T value)
         {
@@ -129,22 +130,6 @@ namespace Recorder.Tests
         public void Stop()
         {
             Commands.StopRecordingCommand.Execute(null);
-        }
-
-        /// <summary>
-        /// A current-user registry whose every key shares one set of values.
-        /// </summary>
-        public static IRegistry InMemoryRegistry(Dictionary<string, object> values)
-        {
-            var key = Substitute.For<IRegKey>();
-            key.CreateSubKey(Arg.Any<string>()).Returns(key);
-            key.GetValue(Arg.Any<string>(), Arg.Any<object>())
-                .Returns(c => values.TryGetValue(c.ArgAt<string>(0), out var v) ? v : c.ArgAt<object>(1));
-            key.When(k => k.SetValue(Arg.Any<string>(), Arg.Any<object>()))
-                .Do(c => values[c.ArgAt<string>(0)] = c.ArgAt<object>(1));
-            var registry = Substitute.For<IRegistry>();
-            registry.CurrentUser.Returns(key);
-            return registry;
         }
 
         /// <summary>
