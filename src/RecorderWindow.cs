@@ -77,6 +77,8 @@ namespace CamtasiaRecorder
             else
             {
                 WindowState = WindowState.Normal;
+                // The frame was hidden for the selection; it comes back over the chosen region.
+                _regionSelectionWindow.Show();
                 // Animations are turned back on only after the restore, so the restore itself
                 // stays instant.
                 WindowExtensions.SetIsAnimationEnabled(this, true); // restore animations

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.InteropServices;
 using System.Windows;
+using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
 using CamtasiaRecorder.Events;
@@ -88,6 +89,15 @@ namespace CamtasiaRecorder.Screen
             RemoveMaximizeStyle(_hwnd);
             HwndSource.FromHwnd(_hwnd).AddHook(new HwndSourceHook(WndProc));
             MoveThisWindow(((ScreenViewModel)DataContext).CaptureRectInPixel);
+        }
+
+        /// <summary>
+        /// The frame answers CLIENT outside the grabbers; dragging it runs the system move loop,
+        /// whose WM_MOVING WndProc clamps and publishes.
+        /// </summary>
+        private void Frame_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            DragMove();
         }
 
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "We don't use wParam. We can remove it from the signature in the future. If we start using this, we need to add a null check.")]
