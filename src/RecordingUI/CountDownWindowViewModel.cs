@@ -43,6 +43,17 @@ namespace CamtasiaRecorder.RecordingUI
                 DispatcherPriority.DataBind, TimeSpan.FromSeconds(0.5));
             _countdownNumberTimer = timerWrapperFactory.Create(
                 DispatcherPriority.DataBind, TimeSpan.FromSeconds(1));
+            _eventAggregator.GetEvent<StopRecordingEvent>().Subscribe(OnStopRecording);
+        }
+
+        /// <summary>
+        /// A recording stopped or deleted during the count ends the count, so it never completes.
+        /// </summary>
+        private void OnStopRecording()
+        {
+            _eventAggregator.GetEvent<StopRecordingEvent>().Unsubscribe(OnStopRecording);
+            _delayBeforeCountdownTimer.StopTimer();
+            _countdownNumberTimer.StopTimer();
         }
         /// <summary>
         /// Fires once: it stops itself and unhooks before the number timer starts, so the number is

@@ -18,6 +18,7 @@ namespace CamtasiaRecorder.ViewModels
         private readonly IOptionsViewModelFactory _optionsViewModelFactory;
         private readonly IHotKeyDialogHelper _hotKeyDialogHelper;
         private RecorderOptions _options;
+        private bool _isOK;
 
         public DelegateCommand OKCommand { get; }
         public DelegateCommand CancelCommand { get; }
@@ -31,8 +32,16 @@ namespace CamtasiaRecorder.ViewModels
             return true;
         }
 
+        /// <summary>
+        /// Cancel, Esc and the window's close box all end here without OK, and get the hotkeys in
+        /// force at open back.
+        /// </summary>
         public void OnDialogClosed()
         {
+            if (!_isOK)
+            {
+                _hotKeyDialogHelper.RestoreHotKeysOnDialogCancel();
+            }
         }
 
         public void OnDialogOpened(IDialogParameters parameters)
@@ -67,6 +76,7 @@ namespace CamtasiaRecorder.ViewModels
         private void OnOK()
         {
             _hotKeyDialogHelper.RegisterHotKeysOnDialogOK(_options);
+            _isOK = true;
 
             var parameters = new DialogParameters()
             {
@@ -77,7 +87,6 @@ namespace CamtasiaRecorder.ViewModels
 
         private void OnCancel()
         {
-            _hotKeyDialogHelper.RestoreHotKeysOnDialogCancel();
             RequestClose?.Invoke(new DialogResult(ButtonResult.Cancel));
         }
     }

@@ -86,11 +86,16 @@ namespace Recorder.Tests
             rig.Gate.Received(ok ? 1 : 0).SetCameraWidth(640);
         }
 
+        /// <summary>
+        /// None is the window's close box: it runs no command, then the dialog closes as after one.
+        /// </summary>
         [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public void TheDialogFreesTheHotkeysWhileOpenThenTakesTheEditedOnesOnOkOrTheOldOnesOnCancel(bool ok)
+        [InlineData(ButtonResult.OK)]
+        [InlineData(ButtonResult.Cancel)]
+        [InlineData(ButtonResult.None)]
+        public void TheDialogFreesTheHotkeysWhileOpenThenTakesTheEditedOnesOnOkOrTheOldOnesOtherwise(ButtonResult button)
         {
+            var ok = button == ButtonResult.OK;
             var commands = new RecorderCommands();
             var broker = new HotKeyBroker(_registrar, Substitute.For<IRecorderDialogDisplayer>());
             broker.RegisterHotKey(Key.F9, ModifierKeys.None, commands.ToggleRecordingStateCommand, "record");
@@ -108,9 +113,13 @@ namespace Recorder.Tests
             _system.Received(1).UnregisterHotKey(Handle, 2);
             ((RecorderOptionShortcutsViewModel)dialog.Tabs[3].SubOptions[0]).Shortcuts[0].ShortcutCombination = CtrlR;
             _system.ClearReceivedCalls();
-            (ok ? dialog.OKCommand : dialog.CancelCommand).Execute(null);
+            if (button != ButtonResult.None)
+            {
+                (ok ? dialog.OKCommand : dialog.CancelCommand).Execute(null);
+            }
+            dialog.OnDialogClosed();
 
-            Assert.Equal(ok ? ButtonResult.OK : ButtonResult.Cancel, result.Result);
+            Assert.Equal(button, result?.Result ?? ButtonResult.None);
             AssertRegistered(CtrlR, ok ? 1 : 0);
             AssertRegistered(F9, ok ? 0 : 1);
             AssertRegistered(F10, 1);

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
 using CamtasiaRecorder;
@@ -84,6 +86,34 @@ namespace Recorder.Tests
             rig.Windows.Received(1).CloseCountDownWindow();
             rig.Gate.Received(1).ResumeRecording();
             Assert.Equal(RecordingState.Recording, rig.Vm.RecordingState);
+        }
+
+        [Fact]
+        public void StoppingDuringTheCountdownEndsTheCountSoItResumesNothing()
+        {
+            var rig = new RecorderRig();
+            rig.Set(OptionIds.ShowCountDown, true);
+            var running = new List<ITimerWrapper>();
+            var timers = Substitute.For<ITimerWrapperFactory>();
+            timers.Create(default, default).ReturnsForAnyArgs(_ =>
+            {
+                var timer = Substitute.For<ITimerWrapper>();
+                timer.When(t => t.StartTimer()).Do(_ => running.Add(timer));
+                timer.When(t => t.StopTimer()).Do(_ => running.Remove(timer));
+                return timer;
+            });
+            var countDown = new CountDownWindowViewModel(timers, rig.Events, rig.Options);
+            rig.Toggle();
+            countDown.StartCountDownCommand.Execute(null);
+
+            rig.Stop();
+            for (var second = 0; second < 5; second++)
+            {
+                running.ToList().ForEach(timer => timer.Tick += Raise.Event());
+            }
+
+            rig.Gate.DidNotReceive().ResumeRecording();
+            rig.Dialogs.DidNotReceive().ShowMessage(Resources.IDS_Error_Cannot_Pause_Recording, MessageBoxImage.Hand);
         }
 
         [Theory]
