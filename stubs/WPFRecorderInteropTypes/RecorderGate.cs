@@ -15,8 +15,9 @@ using WPFRecorderInteropTypes.EventArg;
 namespace WPFRecorderInteropTypes
 {
     /// <summary>
-    /// Reports one camera, one microphone and a playback device, keeps every setting, runs a
-    /// recording clock and, on stop, writes a text file listing what was recorded.
+    /// Reports one camera, one microphone and a playback device, keeps every setting and runs a
+    /// recording clock. Its recording file is created on start, written each second while the
+    /// clock runs and ended on stop with a list of what was recorded.
     /// </summary>
     public class RecorderGate : IRecorderGate
     {
@@ -24,8 +25,7 @@ namespace WPFRecorderInteropTypes
         private const string MicrophoneName = "Stand-in microphone";
         private const string MicrophoneData = "STANDIN_MIC:0";
         private const int WebcamErrorCanNotChangeDevice = 3;
-        private const int RecorderErrorFailedToStopRecording = 0x0104;
-        private const int TrecErrorCreateWriterFailed = 1;
+        private const int RecorderErrorVideoWriteFailed = 11;
         private const uint WDA_NONE = 0x0;
         private const uint WDA_EXCLUDEFROMCAPTURE = 0x11;
 
@@ -36,6 +36,8 @@ namespace WPFRecorderInteropTypes
         };
         private readonly Stopwatch _clock = new Stopwatch();
         private readonly Timer _peakTimer;
+        private readonly Timer _writeTimer;
+        private readonly object _fileLock = new object();
         private SynchronizationContext _eventContext;
         private IntPtr _instanceHandle;
         private IntPtr _previewWindow;
@@ -49,6 +51,7 @@ namespace WPFRecorderInteropTypes
         private ScreenEncoderMode _screenEncoder;
         private string _outputPath = string.Empty;
         private string _trecFileName;
+        private string _recordingFile;
         private string _cameraDevice;
         private int _cameraWidth, _cameraHeight, _cameraFrameRate;
         private string _audioDevice;
@@ -57,6 +60,7 @@ namespace WPFRecorderInteropTypes
         public RecorderGate()
         {
             _peakTimer = new Timer(OnPeakTimer);
+            _writeTimer = new Timer(OnWriteTimer);
         }
 
         public event EventHandler<SDKErrorEventArgs> SDKErrorRaised;
@@ -73,7 +77,7 @@ namespace WPFRecorderInteropTypes
         }
 
         /// <summary>
-        /// With a countdown the clock waits for ResumeRecording.
+        /// Creates the recording file. With a countdown the clock waits for ResumeRecording.
         /// </summary>
         public void StartRecording(bool showCountDown)
         {
@@ -84,23 +88,65 @@ namespace WPFRecorderInteropTypes
             {
                 _clock.Start();
             }
+            _recordingFile = Path.Combine(_outputPath, _trecFileName);
+            WriteRecording(File.WriteAllText, "Stand-in recording: no video or audio was captured." + Environment.NewLine);
+            _writeTimer.Change(1000, 1000);
         }
 
         /// <summary>
-        /// Writes the recording file; raises an engine error when it cannot be written.
+        /// Writes to the recording file while recording, as the engine writes what it captures;
+        /// the first failure is raised once as a write error, posted like the volume events.
+        /// </summary>
+        private void WriteRecording(Action<string, string> write, string text)
+        {
+            lock (_fileLock)
+            {
+                if (!_isRecording || _hasSDKError)
+                {
+                    return;
+                }
+                try
+                {
+                    write(_recordingFile, text);
+                }
+                catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+                {
+                    _hasSDKError = true;
+                    Raise(SDKErrorRaised, new SDKErrorEventArgs(RecorderErrorVideoWriteFailed, 0, 0));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds a line each second while the clock runs, that is, while not paused or counting down.
+        /// </summary>
+        private void OnWriteTimer(object state)
+        {
+            if (_clock.IsRunning)
+            {
+                WriteRecording(File.AppendAllText, $"Recorded {DurationMS()} ms{Environment.NewLine}");
+            }
+        }
+
+        /// <summary>
+        /// Ends the recording file with what was recorded; raises nothing, so a file that cannot be
+        /// ended is left to the program's save to report.
         /// </summary>
         public void StopRecording()
         {
-            if (!_isRecording)
+            lock (_fileLock)
             {
-                return;
-            }
+                if (!_isRecording)
+                {
+                    return;
+                }
 
-            _isRecording = false;
-            _clock.Stop();
+                _isRecording = false;
+                _writeTimer.Change(Timeout.Infinite, Timeout.Infinite);
+                _clock.Stop();
+            }
             var lines = new[]
             {
-                "Stand-in recording: no video or audio was captured.",
                 _captureScreen ? $"Screen: {_recordingRect}, up to {_screenMaxFrameRate} fps, {_screenEncoder} encoder" : "Screen: off",
                 _captureCamera && _cameraDevice != null ? $"Camera: {_cameraDevice}, {_cameraWidth}x{_cameraHeight} at {_cameraFrameRate} fps" : "Camera: off",
                 _captureMicrophone && _audioDevice == MicrophoneData ? $"Microphone: {MicrophoneName}, level {_volumeLevel}" : "Microphone: off",
@@ -109,12 +155,10 @@ namespace WPFRecorderInteropTypes
             };
             try
             {
-                File.WriteAllLines(Path.Combine(_outputPath, _trecFileName), lines);
+                File.AppendAllLines(_recordingFile, lines);
             }
             catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
             {
-                _hasSDKError = true;
-                SDKErrorRaised?.Invoke(this, new SDKErrorEventArgs(RecorderErrorFailedToStopRecording, TrecErrorCreateWriterFailed, 0));
             }
         }
 
@@ -266,13 +310,13 @@ namespace WPFRecorderInteropTypes
 
             int step = _peakTick++ % 20;
             int level = _volumeLevel * (60 + 4 * (step < 10 ? step : 20 - step)) / 100;
-            RaiseVolume(MicrophoneVolumeUpdated, microphone ? level : 0);
-            RaiseVolume(SystemVolumeUpdated, systemAudio ? level : 0);
+            Raise(MicrophoneVolumeUpdated, new VolumeUpdatedArgs(microphone ? level : 0));
+            Raise(SystemVolumeUpdated, new VolumeUpdatedArgs(systemAudio ? level : 0));
         }
 
-        private void RaiseVolume(EventHandler<VolumeUpdatedArgs> handler, int volume)
+        private void Raise<TArgs>(EventHandler<TArgs> handler, TArgs args)
         {
-            SendOrPostCallback raise = _ => handler?.Invoke(this, new VolumeUpdatedArgs(volume));
+            SendOrPostCallback raise = _ => handler?.Invoke(this, args);
             if (_eventContext == null)
             {
                 raise(null);
