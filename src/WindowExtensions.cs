@@ -80,9 +80,14 @@ namespace CamtasiaRecorder
             {
                 if (d is Window window)
                 {
-                    // Before the window's source is initialized this handle is zero, and the DWM
-                    // call then has no effect.
+                    // Before the window's source is initialized this handle is zero, so the DWM
+                    // call waits for SourceInitialized.
                     IntPtr hwnd = new WindowInteropHelper(window).Handle;
+                    if (hwnd == IntPtr.Zero)
+                    {
+                        window.SourceInitialized += (sender, args) => OnIsAnimationEnabledChanged(d, e);
+                        return;
+                    }
 
                     IntPtr pv = IntPtr.Zero;
 

@@ -52,11 +52,12 @@ namespace CamtasiaRecorder.Camera
         public void Initialize()
         {
             LoadCameraDevices();
+            // Applies the configured size and frame rate before the camera is turned on or off,
+            // while RecordCamera is still off, so it starts the camera neither early nor twice.
+            UpdateCameraFormat();
             // With no devices, camera recording is forced off whatever the config says.
             RecordCamera = CameraDevices.Any() ? _cameraConfig.RecordCamera : false;
             InitializeSelectedCameraDevice();
-            // Applies the configured size and frame rate before the camera is turned on or off.
-            UpdateCameraFormat();
             if (RecordCamera)
             {
                 // Errors are not shown at startup; a failure only leaves the camera off.

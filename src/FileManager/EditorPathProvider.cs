@@ -45,9 +45,9 @@ namespace CamtasiaRecorder.FileManager
             try
             {
                 hKey = registryKey.OpenSubKey(keyPath, false);
-                // A missing key (hKey null) yields an empty string, which is cached as empty and
+                // A missing key (hKey null) yields the default install path, which is cached and
                 // returned to the caller.
-                var editorExe = Convert.ToString(hKey?.GetValue("InstallExe", defaultEditorExe));
+                var editorExe = Convert.ToString(hKey?.GetValue("InstallExe", defaultEditorExe) ?? defaultEditorExe);
                 _editorExePath = editorExe;
                 return editorExe;
             }

@@ -116,8 +116,8 @@ namespace CamtasiaRecorder.Microphone
             }
             else
             {
-                // Setting null when the list is empty still reaches the DisplayName read on the
-                // setter's changed path, if the previous value was not null.
+                // Setting null when the list is empty saves no microphone name, if the previous
+                // value was not null.
                 SelectedAudioDevice = null;
             }
         }
@@ -171,7 +171,7 @@ namespace CamtasiaRecorder.Microphone
                         audioDevice.IsSelected = audioDevice == _selectedAudioDevice;
                     }
 
-                    _microphoneConfig.SelectedMicrophoneName = SelectedAudioDevice.DisplayName;
+                    _microphoneConfig.SelectedMicrophoneName = SelectedAudioDevice?.DisplayName;
                 }
             }
         }

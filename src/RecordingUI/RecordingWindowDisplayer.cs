@@ -112,7 +112,8 @@ namespace CamtasiaRecorder.RecordingUI
 
         public void CloseCountDownWindow()
         {
-            WindowExtensions.SetIsAnimationEnabled(_countDownWindow, false);
+            if (_countDownWindow != null)
+                WindowExtensions.SetIsAnimationEnabled(_countDownWindow, false);
             _countDownWindow?.Close();
             _countDownWindow = null;
         }

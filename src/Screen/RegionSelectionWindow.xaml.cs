@@ -53,11 +53,12 @@ namespace CamtasiaRecorder.Screen
 
         /// <summary>
         /// The casts to short sign-extend the coordinates, so positions on monitors left of or
-        /// above the primary come out negative. For example, 0xFFF6 becomes -10.
+        /// above the primary come out negative. For example, 0xFFF6 becomes -10. The low 32 bits are
+        /// taken unchecked, since a 64-bit lParam may not fit in an int.
         /// </summary>
-        private static int GET_X_LPARAM(IntPtr lParam) => LOWORD(lParam.ToInt32());
+        private static int GET_X_LPARAM(IntPtr lParam) => LOWORD(unchecked((int)lParam.ToInt64()));
 
-        private static int GET_Y_LPARAM(IntPtr lParam) => HIWORD(lParam.ToInt32());
+        private static int GET_Y_LPARAM(IntPtr lParam) => HIWORD(unchecked((int)lParam.ToInt64()));
 
         private static int HIWORD(int i) => (short)(i >> 16);
 

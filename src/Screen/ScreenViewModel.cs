@@ -221,10 +221,12 @@ namespace CamtasiaRecorder.Screen
         private ICommand _setDefaultScreenSizeCommand;
 
         /// <summary>
-        /// Republishes the current rect so the selection window snaps back to it.
+        /// Applies the default size and moves the selection window to it.
         /// </summary>
         private void SetDefaultScreenSize()
         {
+            CaptureRectInPixel = ScreenSizesVM.DefaultScreenSize;
+            ScreenSizesVM.CaptureRectChanged(CaptureRectInPixel);
             _eventAggregator.GetEvent<MoveSelectionWindowEvent>().Publish(CaptureRectInPixel);
         }
         public ICommand ChooseRegionCommand =>

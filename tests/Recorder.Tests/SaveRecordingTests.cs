@@ -11,7 +11,9 @@ using CamtasiaRecorder.FileManager;
 using CamtasiaRecorder.Models;
 using CamtasiaRecorder.Options;
 using CamtasiaRecorder.Properties;
+using EditionConstantsCS;
 using NSubstitute;
+using WPFSharedFiles.Logging;
 using Xunit;
 
 namespace Recorder.Tests
@@ -138,6 +140,17 @@ namespace Recorder.Tests
             rig.Directory.DidNotReceive().Delete(rig.TempFolder, true);
             Assert.Equal(rig.TempFolder, rig.RecoveryLocation);
             rig.Process.DidNotReceiveWithAnyArgs().Start(default);
+        }
+
+        [Fact]
+        public void WithoutTheEditorsRegistryKeyTheEditorIsLookedForWhereItInstalls()
+        {
+            var machine = Substitute.For<IRegistryKey>();
+            machine.OpenSubKey(default, default).ReturnsForAnyArgs((IRegistryKey)null);
+
+            var path = new EditorPathProvider(Substitute.For<IErrorLogger>()).EditorExePath(machine);
+
+            Assert.Equal(EditorPathProvider.DefaultEditorExePath(), path);
         }
 
         [Theory]

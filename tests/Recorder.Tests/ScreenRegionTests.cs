@@ -58,9 +58,9 @@ namespace Recorder.Tests
         }
 
         [Fact]
-        public void AChosenMonitorGivesItsBoundsAndIsMarked()
+        public void AChosenMonitorOrTheDefaultSizeGivesItsBoundsAndIsMarked()
         {
-            var (rig, _) = Rig();
+            var (rig, moves) = Rig();
             var sizes = rig.Screen.ScreenSizesVM;
 
             rig.Screen.ChooseScreenSizeCommand.Execute(sizes.MonitorsScreenSize[1]);
@@ -68,6 +68,12 @@ namespace Recorder.Tests
             Assert.Equal(StreamRig.Second, rig.Screen.CaptureRectInPixel);
             Assert.True(rig.Screen.IsFullScreen);
             Assert.Equal(new[] { "Screen 2" }, Marked(sizes));
+
+            rig.Screen.SetDefaultScreenSizeCommand.Execute(null);
+
+            Assert.Equal(StreamRig.Primary, rig.Config.ScreenConfig.CaptureRect);
+            Assert.Equal(new[] { "Screen 1" }, Marked(sizes));
+            Assert.Equal(new[] { StreamRig.Second, StreamRig.Primary }, moves);
         }
 
         [Theory]

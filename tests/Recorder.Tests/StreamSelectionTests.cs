@@ -94,6 +94,11 @@ namespace Recorder.Tests
             Assert.False(rig.Camera.RecordCamera);
             Assert.False(rig.Config.CameraConfig.RecordCamera);
             rig.Dialogs.Received(1).ShowMessage(Arg.Is<string>(m => m.Contains("weCanNotChangeDevice")), MessageBoxImage.Error);
+
+            rig.Microphone.SelectAudioDeviceCommand.Execute(null);
+
+            rig.Gate.Received().ChangeAudioDeviceTo("NO_MIC:-1");
+            Assert.False(rig.Microphone.AudioDevices[0].IsSelected);
         }
 
         [Fact]
