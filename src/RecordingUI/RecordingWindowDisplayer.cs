@@ -113,8 +113,10 @@ namespace CamtasiaRecorder.RecordingUI
         public void CloseCountDownWindow()
         {
             if (_countDownWindow != null)
+            {
                 WindowExtensions.SetIsAnimationEnabled(_countDownWindow, false);
-            _countDownWindow?.Close();
+                _countDownWindow.Close();
+            }
             _countDownWindow = null;
         }
 
