@@ -202,9 +202,9 @@ namespace CamtasiaRecorder
             // initialization runs.
             Container.Resolve<FirstInstance>().ListenForOtherInstances();
 
-            var application = Container.Resolve<IRecorderConfig>();
+            var recorderConfig = Container.Resolve<IRecorderConfig>();
             // Config is loaded before options and the gate, which may read it.
-            application.Load();
+            recorderConfig.Load();
 
             IOptionsRepository options = Container.Resolve<IOptionsRepository>();
             options.LoadOptions();
@@ -245,10 +245,10 @@ namespace CamtasiaRecorder
         /// <param name="e"></param>
         protected override void OnExit(ExitEventArgs e)
         {
-            var application = Container.Resolve<IRecorderConfig>();
+            var recorderConfig = Container.Resolve<IRecorderConfig>();
             // Config is saved before the container is disposed, because it is resolved from that
             // container.
-            application.Save();
+            recorderConfig.Save();
 
             _singleInstance?.Dispose();
 

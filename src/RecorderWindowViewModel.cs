@@ -35,7 +35,7 @@ namespace CamtasiaRecorder
     {
         private readonly IRecorderDialogDisplayer _recorderDialogDisplayer;
         private readonly IRecordingWindowDisplayer _recordingWindowDisplayer;
-        private readonly IRecorderGate _RecorderGate;
+        private readonly IRecorderGate _recorderGate;
         private readonly ICrashRecoveryState _crashRecoveryState;
         private readonly IRecordingWindowController _recordingWindowController;
         private readonly IRecorderConfig _recorderConfig;
@@ -51,7 +51,7 @@ namespace CamtasiaRecorder
         /// Sentinel meaning no pause position is stored; compared by value in
         /// RestoreMousePositionIfNeeded.
         /// </summary>
-        private readonly Point _invalidCurosrPos = new Point(int.MaxValue, int.MaxValue);
+        private readonly Point _invalidCursorPos = new Point(int.MaxValue, int.MaxValue);
 
         /// <summary>
         /// Re-entrancy guard: saving after an error can raise further SDK errors, which are ignored
@@ -60,7 +60,7 @@ namespace CamtasiaRecorder
         private bool _isHandlingSDKError = false;
         private RecordingState _recordingState = RecordingState.Stopped;
         private Point _pauseCursorPos;
-        private ICommand _RestartRecordingCommand;
+        private ICommand _restartRecordingCommand;
         private ICommand _toggleLargeCameraPreviewCommand;
         private bool _isShowingLargeWebcamPreview;
 
@@ -102,7 +102,7 @@ namespace CamtasiaRecorder
                 ?? throw new ArgumentNullException(nameof(recordingWindowDisplayer));
             _tempTrecFile = tempTrecFile
                 ?? throw new ArgumentNullException(nameof(tempTrecFile));
-            _RecorderGate = recorderGate
+            _recorderGate = recorderGate
                 ?? throw new ArgumentNullException(nameof(recorderGate));
             _sdkErrorHandler = sdkErrorHandler ?? throw new ArgumentNullException(nameof(sdkErrorHandler));
             _crashRecoveryState = crashRecoveryState
@@ -121,7 +121,7 @@ namespace CamtasiaRecorder
                 recorderFileNameRulePicker ?? throw new ArgumentNullException(nameof(recorderFileNameRulePicker));
 
             // Unsubscribed in Dispose; without that the gate keeps this view model alive.
-            _RecorderGate.SDKErrorRaised += SDKErrorHandler;
+            _recorderGate.SDKErrorRaised += OnSDKErrorRaised;
             // The command re-queries CanStartRecording when that property changes, so the toggle
             // disables once no stream is selected.
             RecorderCommands.ToggleRecordingStateCommand.RegisterCommand(
@@ -185,7 +185,7 @@ namespace CamtasiaRecorder
         /// While recording, an SDK error ends and saves the recording; while stopped, it can only
         /// come from the camera preview.
         /// </summary>
-        private void SDKErrorHandler(object sender, SDKErrorEventArgs e)
+        private void OnSDKErrorRaised(object sender, SDKErrorEventArgs e)
         {
             if (_isHandlingSDKError)
             {
@@ -221,7 +221,7 @@ namespace CamtasiaRecorder
             if (disposing)
             {
                 // Free other state (managed objects).
-                _RecorderGate.SDKErrorRaised -= SDKErrorHandler;
+                _recorderGate.SDKErrorRaised -= OnSDKErrorRaised;
             }
         }
 
@@ -272,10 +272,10 @@ namespace CamtasiaRecorder
             EventAggregator.GetEvent<StartRecordingEvent>().Publish();
 
             // A new recording has no pause position to restore.
-            _pauseCursorPos = _invalidCurosrPos;
+            _pauseCursorPos = _invalidCursorPos;
 
             var showCountDown = _recorderOptions.Get<bool>(OptionIds.ShowCountDown).Value;
-            _RecorderGate.StartRecording(showCountDown);
+            _recorderGate.StartRecording(showCountDown);
             // With a countdown the gate starts waiting, and CountDownCompletedEvent later resumes
             // it.
             RecordingState = showCountDown ? RecordingState.WaitForCountDown : RecordingState.Recording;
@@ -289,10 +289,10 @@ namespace CamtasiaRecorder
             // Snaps the option to the nearest allowed rate; on a tie the earlier entry in the
             // collection wins, since OrderBy is stable.
             var nearestFrameRate = RecorderDefines.ScreenFrameRateCollection.OrderBy(f => Math.Abs(f - maxFrameRate)).First();
-            _RecorderGate.SetScreenMaxFrameRate(nearestFrameRate);
+            _recorderGate.SetScreenMaxFrameRate(nearestFrameRate);
 
             var screenEncoderMode = _recorderOptions.Get<ScreenEncoderMode>(OptionIds.ScreenEncoder).Value;
-            _RecorderGate.SetScreenEncoder(screenEncoderMode);
+            _recorderGate.SetScreenEncoder(screenEncoderMode);
         }
 
         /// <summary>
@@ -348,7 +348,7 @@ namespace CamtasiaRecorder
         private void StopRecording()
         {
             CloseWebcamPreviewWindow();
-            _RecorderGate.StopRecording();
+            _recorderGate.StopRecording();
             RecordingState = RecordingState.Stopped;
             _recordingWindowController.StopRecording();
             EventAggregator.GetEvent<StopRecordingEvent>().Publish();
@@ -371,13 +371,13 @@ namespace CamtasiaRecorder
         {
             // Pause can fail; if the gate already reports an SDK error that path shows its own
             // message, so no second dialog is shown.
-            if (_RecorderGate.PauseRecording())
+            if (_recorderGate.PauseRecording())
             {
                 // Remembers where the cursor was so it can be put back on resume.
                 _pauseCursorPos = _mouseUtils.GetMousePosition();
                 RecordingState = RecordingState.Paused;
             }
-            else if (!_RecorderGate.HasSDKError())
+            else if (!_recorderGate.HasSDKError())
             {
                 _recorderDialogDisplayer.ShowMessage(Resources.IDS_Error_Cannot_Pause_Recording,
                     MessageBoxImage.Hand);
@@ -390,10 +390,10 @@ namespace CamtasiaRecorder
             // saved; the position is then cleared so it is used once.
             if (_recorderOptions.Get<bool>(OptionIds.ShouldRestoreCursor).Value
                     && ScreenVM.RecordScreen
-                    && _pauseCursorPos != _invalidCurosrPos)
+                    && _pauseCursorPos != _invalidCursorPos)
             {
                 _mouseUtils.SetMousePosition(_pauseCursorPos);
-                _pauseCursorPos = _invalidCurosrPos;
+                _pauseCursorPos = _invalidCursorPos;
             }
         }
 
@@ -401,11 +401,11 @@ namespace CamtasiaRecorder
         {
             // The cursor is moved before resuming so the jump is not captured.
             RestoreMousePositionIfNeeded();
-            if (_RecorderGate.ResumeRecording())
+            if (_recorderGate.ResumeRecording())
             {
                 RecordingState = RecordingState.Recording;
             }
-            else if (!_RecorderGate.HasSDKError())
+            else if (!_recorderGate.HasSDKError())
             {
                 _recorderDialogDisplayer.ShowMessage(Resources.IDS_Error_Cannot_Pause_Recording,
                                                      MessageBoxImage.Hand);
@@ -477,8 +477,8 @@ namespace CamtasiaRecorder
         {
             get
             {
-                return _RestartRecordingCommand
-                    ?? (_RestartRecordingCommand = new RelayCommand(RestartRecording, CanRestartRecording));
+                return _restartRecordingCommand
+                    ?? (_restartRecordingCommand = new RelayCommand(RestartRecording, CanRestartRecording));
             }
         }
 

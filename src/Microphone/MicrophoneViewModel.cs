@@ -35,7 +35,7 @@ namespace CamtasiaRecorder.Microphone
         private ObservableCollection<MicrophoneDeviceViewModel> _audioDevices
             = new ObservableCollection<MicrophoneDeviceViewModel>();
 
-        private bool _RecorderMicrophoneAudio;
+        private bool _recordMicrophoneAudio;
         private int _maxVolumeLevel;
         private int _currentVolumeLevel;
         private MicrophoneDeviceViewModel _selectedAudioDevice;
@@ -88,9 +88,9 @@ namespace CamtasiaRecorder.Microphone
 
             InitializeSelectedAudioDevice();
 
-            // CheckMicrophoneAccessibitliy runs first and, when access is denied, also clears
+            // CheckMicrophoneAccessibility runs first and, when access is denied, also clears
             // RecordMicrophoneAudio and capture.
-            if (CheckMicrophoneAccessibitliy() && RecordMicrophoneAudio)
+            if (CheckMicrophoneAccessibility() && RecordMicrophoneAudio)
             {
                 TurnOnMicrophone();
             }
@@ -124,12 +124,12 @@ namespace CamtasiaRecorder.Microphone
 
         public bool RecordMicrophoneAudio
         {
-            get => _RecorderMicrophoneAudio;
+            get => _recordMicrophoneAudio;
             set
             {
                 // As with system audio, the config write and the event happen on every assignment,
                 // not only on a change.
-                SetProperty(ref _RecorderMicrophoneAudio, value);
+                SetProperty(ref _recordMicrophoneAudio, value);
                 _microphoneConfig.RecordMicrophone = RecordMicrophoneAudio;
 
                 _eventAggregator.GetEvent<RecordingStreamChanged>().Publish();
@@ -225,7 +225,7 @@ namespace CamtasiaRecorder.Microphone
             if (audioDevice != null)
             {
                 // Check for microphone accessibility first
-                var canAccessMicrophone = CheckMicrophoneAccessibitliy();
+                var canAccessMicrophone = CheckMicrophoneAccessibility();
                 if (!canAccessMicrophone)
                 {
                     _recorderDialogDisplayer.ShowMessage(string.Format(Resources.IDS_Error_CannotAccessMicrophone, RecorderDefines.RecorderName), MessageBoxImage.Error);
@@ -290,7 +290,7 @@ namespace CamtasiaRecorder.Microphone
         /// <summary>
         /// Has side effects: when access is denied, it also turns recording and capture off.
         /// </summary>
-        private bool CheckMicrophoneAccessibitliy()
+        private bool CheckMicrophoneAccessibility()
         {
             var canAccessMicrophone = _recorderGate.CanAccessMicrophone(); 
             if (!canAccessMicrophone)

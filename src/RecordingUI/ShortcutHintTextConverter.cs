@@ -34,27 +34,27 @@ namespace CamtasiaRecorder.RecordingUI
 			}
 			string shortcutText = ShortcutHelper.KeystrokeToString(stopShortcut.Key, stopShortcut.Modifiers);
 			string stopShortcutText = GetStopShortcutText.Invoke();
-			Brush shortcutForeColor = (Brush)values[1];
-			Brush shortcutBackColor = (Brush)values[2];
+			Brush textBrush = (Brush)values[1];
+			Brush shortcutBrush = (Brush)values[2];
 			List<Run> runs = new List<Run>();
 			// Empty pieces are dropped, so a placeholder at either end leaves one piece and a
 			// placeholder in the middle leaves two.
 			string[] runTexts = stopShortcutText.Split(_delimiter, StringSplitOptions.RemoveEmptyEntries);
 			if (stopShortcutText.StartsWith(NeverTranslateClass.NeverTranslate("{0}")))
 			{
-				runs.Add(CreateRun(shortcutText, shortcutBackColor));
-				runs.Add(CreateRun(runTexts[0], shortcutForeColor));
+				runs.Add(CreateRun(shortcutText, shortcutBrush));
+				runs.Add(CreateRun(runTexts[0], textBrush));
 			}
 			else if (stopShortcutText.EndsWith(NeverTranslateClass.NeverTranslate("{0}")))
 			{
-				runs.Add(CreateRun(runTexts[0], shortcutForeColor));
-				runs.Add(CreateRun(shortcutText, shortcutBackColor));
+				runs.Add(CreateRun(runTexts[0], textBrush));
+				runs.Add(CreateRun(shortcutText, shortcutBrush));
 			}
 			else
 			{
-				runs.Add(CreateRun(runTexts[0], shortcutForeColor));
-				runs.Add(CreateRun(shortcutText, shortcutBackColor));
-				runs.Add(CreateRun(runTexts[1], shortcutForeColor));
+				runs.Add(CreateRun(runTexts[0], textBrush));
+				runs.Add(CreateRun(shortcutText, shortcutBrush));
+				runs.Add(CreateRun(runTexts[1], textBrush));
 			}
 
 			return runs.ToArray();

@@ -118,11 +118,11 @@ namespace CamtasiaRecorder.Screen
                     var scaledGrabberSize = (int)Math.Round(GrabberSize * dpi.DpiScaleX);
                     var x = GET_X_LPARAM(lParam);
                     var y = GET_Y_LPARAM(lParam);
-                    var test = _logic.WmNcHittest(x, y, scaledGrabberSize, rect);
+                    var hitTest = _logic.WmNcHittest(x, y, scaledGrabberSize, rect);
                     // Client hits fall through to default handling; any border or caption result
                     // is returned as the hit-test value.
-                    handled = test != HitTestResult.CLIENT;
-                    result = new IntPtr((int)test);
+                    handled = hitTest != HitTestResult.CLIENT;
+                    result = new IntPtr((int)hitTest);
                     break;
 
                 case WindowMessage.WM_SIZING:

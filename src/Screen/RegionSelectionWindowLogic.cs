@@ -49,8 +49,8 @@ namespace CamtasiaRecorder.Screen
                     return HitTestResult.BOTTOMLEFT;
                 // Centers the side grabber vertically. With Top 100, Height 300 and grabberSize
                 // 10, it spans y 245 to 254.
-                int num = windowRect.Top + windowRect.Height / 2 - grabberSize / 2;
-                if (y >= num && y < num + grabberSize)
+                int sideGrabberTop = windowRect.Top + windowRect.Height / 2 - grabberSize / 2;
+                if (y >= sideGrabberTop && y < sideGrabberTop + grabberSize)
                     return HitTestResult.LEFT;
             }
             if (x >= windowRect.Right - grabberSize && x < windowRect.Right)
@@ -59,14 +59,14 @@ namespace CamtasiaRecorder.Screen
                     return HitTestResult.TOPRIGHT;
                 if (y >= windowRect.Bottom - grabberSize && y < windowRect.Bottom)
                     return HitTestResult.BOTTOMRIGHT;
-                int num = windowRect.Top + windowRect.Height / 2 - grabberSize / 2;
-                if (y >= num && y < num + grabberSize)
+                int sideGrabberTop = windowRect.Top + windowRect.Height / 2 - grabberSize / 2;
+                if (y >= sideGrabberTop && y < sideGrabberTop + grabberSize)
                     return HitTestResult.RIGHT;
             }
             // Centers the top and bottom grabbers horizontally, in the same way as the side
             // grabbers.
-            int num1 = windowRect.Left + windowRect.Width / 2 - grabberSize / 2;
-            if (x >= num1 && x < num1 + grabberSize)
+            int middleGrabberLeft = windowRect.Left + windowRect.Width / 2 - grabberSize / 2;
+            if (x >= middleGrabberLeft && x < middleGrabberLeft + grabberSize)
             {
                 if (y >= windowRect.Top && y < windowRect.Top + grabberSize)
                     return HitTestResult.TOP;
