@@ -214,7 +214,7 @@ namespace CamtasiaRecorder
             IRecorderGate recorderGate = Container.Resolve<IRecorderGate>();
 
             // We need the CamtasiaRecorder's handle to be able to use the PowerPoint plugins...
-            System.IntPtr recorderHandle = Marshal.GetHINSTANCE(typeof(RecorderWindow).Module);
+            IntPtr recorderHandle = Marshal.GetHINSTANCE(typeof(RecorderWindow).Module);
 
             // Must come before the view models below, which subscribe to gate events, and before
             // crash recovery.

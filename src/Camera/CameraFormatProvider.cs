@@ -15,7 +15,7 @@ namespace CamtasiaRecorder.Camera
 
         public CameraFormatProvider(IRecorderGate recorderGate)
         {
-            _recorderGate = recorderGate ?? throw new System.ArgumentNullException(nameof(recorderGate));
+            _recorderGate = recorderGate ?? throw new ArgumentNullException(nameof(recorderGate));
         }
 
         public List<CameraFormat> RetrieveCameraFormats(string cameraName)

@@ -56,7 +56,7 @@ namespace CamtasiaRecorder.Camera
             // while RecordCamera is still off, so it starts the camera neither early nor twice.
             UpdateCameraFormat();
             // With no devices, camera recording is forced off whatever the config says.
-            RecordCamera = CameraDevices.Any() ? _cameraConfig.RecordCamera : false;
+            RecordCamera = CameraDevices.Any() && _cameraConfig.RecordCamera;
             InitializeSelectedCameraDevice();
             if (RecordCamera)
             {
@@ -149,7 +149,7 @@ namespace CamtasiaRecorder.Camera
             get
             {
                 return _selectCameraDeviceCommand ??
-                    (_selectCameraDeviceCommand = new RelayCommand<CameraDeviceViewModel>((_) => SelectCameraDevice(_),
+                    (_selectCameraDeviceCommand = new RelayCommand<CameraDeviceViewModel>(SelectCameraDevice,
                                                                                           _ => true));
             }
         }

@@ -16,7 +16,7 @@ namespace CamtasiaRecorder.FileManager
         /// </summary>
         public static string DefaultEditorExePath()
         {
-            return System.IO.Path.Combine(ProgramInfo.GetProgramFilesPath(),
+            return Path.Combine(ProgramInfo.GetProgramFilesPath(),
                 "ObsaDex",
                 "Camtasia" +
                 NeverTranslateNS.NeverTranslateClass.NeverTranslate(" 20") +

@@ -10,7 +10,7 @@ namespace CamtasiaRecorder.FileManager
     [Serializable]
     public class RecoveryFailedException : Exception
     {
-        public RecoveryFailedException() : base()
+        public RecoveryFailedException()
         {
         }
 

@@ -63,7 +63,7 @@ namespace CamtasiaRecorder.FileManager
             CurrentTempTrecFolder = CreateTempTrecFolder();
             _recorderGate.SetOutputPath(CurrentTempTrecFolder);
 
-            CurrentTempTrecFile = System.IO.Path.Combine(CurrentTempTrecFolder, "cs_recording.trec");
+            CurrentTempTrecFile = Path.Combine(CurrentTempTrecFolder, "cs_recording.trec");
             _recorderGate.SetTRECFileName(CurrentTempTrecFile);
         }
 

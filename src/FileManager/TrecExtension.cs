@@ -28,10 +28,8 @@ namespace CamtasiaRecorder.FileManager
         public string CreateFileName()
         {
             _saveFileDialogWrapper.CreateFileDialog();
-            var title = Properties.Resources.IDS_Recorder_Recording_Finished_Save_Dialog_Header;
-            var filter = Properties.Resources.IDS_TrecFileFilter;
-            _saveFileDialogWrapper.Title = title;
-            _saveFileDialogWrapper.Filter = filter;
+            _saveFileDialogWrapper.Title = Properties.Resources.IDS_Recorder_Recording_Finished_Save_Dialog_Header;
+            _saveFileDialogWrapper.Filter = Properties.Resources.IDS_TrecFileFilter;
             _saveFileDialogWrapper.FileName = TrecNameGenerator.Generate(DateTime.Now, CultureInfo.CurrentCulture);
 
             if (_saveFileDialogWrapper.ShowDialog(_applicationMainWindowWrapper.Window))

@@ -13,7 +13,7 @@ namespace CamtasiaRecorder.HotKeys
     public class HotKeyRegistrar : IHotKeyRegistrar
     {
         private readonly IHotKeySystemWrapper _hotKeySystemWrapper;
-        private nint _windowHandle;
+        private IntPtr _windowHandle;
         private readonly Dictionary<int, ICommand> _commandTable = new Dictionary<int, ICommand>();
         private readonly Dictionary<(Key key, ModifierKeys modifiers), int> _idTable = new Dictionary<(Key key, ModifierKeys modifiers), int>();
         private int _id = 1;
@@ -27,7 +27,7 @@ namespace CamtasiaRecorder.HotKeys
         /// Must be called once the window exists; the hook delivers WM_HOTKEY messages for every id
         /// registered against this handle.
         /// </summary>
-        public void SetWindowHandle(nint windowHandle)
+        public void SetWindowHandle(IntPtr windowHandle)
         {
             _windowHandle = windowHandle;
             HwndSource source = HwndSource.FromHwnd(windowHandle);
@@ -82,7 +82,7 @@ namespace CamtasiaRecorder.HotKeys
             return result;
         }
 
-        private nint WndProc(nint hwnd, int msg, nint wParam, nint lParam, ref bool handled)
+        private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
         {
             const int WM_HOTKEY = 0x0312;
 

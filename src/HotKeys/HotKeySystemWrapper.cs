@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Input;
 using ObsaDex.Win32;
@@ -11,13 +12,12 @@ namespace CamtasiaRecorder.HotKeys
         /// WPF Key values differ from Win32 virtual key codes, so the key is translated before the
         /// native call; modifiers are passed through unchanged.
         /// </summary>
-        public bool RegisterHotKey(nint hwnd, int id, Key key, ModifierKeys modifiers)
+        public bool RegisterHotKey(IntPtr hwnd, int id, Key key, ModifierKeys modifiers)
         {
-            var virtualKey = (VirtualKeys)KeyInterop.VirtualKeyFromKey(key);
-            return User32.RegisterHotKey(hwnd, id, modifiers, (int)virtualKey);
+            return User32.RegisterHotKey(hwnd, id, modifiers, KeyInterop.VirtualKeyFromKey(key));
         }
 
-        public bool UnregisterHotKey(nint hwnd, int id)
+        public bool UnregisterHotKey(IntPtr hwnd, int id)
         {
             return User32.UnregisterHotKey(hwnd, id);
         }

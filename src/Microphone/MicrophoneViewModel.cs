@@ -84,7 +84,7 @@ namespace CamtasiaRecorder.Microphone
         {
             LoadAudioDevices();
 
-            RecordMicrophoneAudio = AudioDevices.Any() ? _microphoneConfig.RecordMicrophone : false;
+            RecordMicrophoneAudio = AudioDevices.Any() && _microphoneConfig.RecordMicrophone;
 
             InitializeSelectedAudioDevice();
 

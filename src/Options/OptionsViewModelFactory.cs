@@ -41,15 +41,13 @@ namespace CamtasiaRecorder.Options
         /// </summary>
         public IEnumerable<OptionsDialogTabViewModel> CreateTabViewModels(RecorderOptions options, string cameraName)
         {
-            var tabCollection = new List<OptionsDialogTabViewModel>()
+            return new List<OptionsDialogTabViewModel>()
             {
                 CreateGeneralTab(options, _recorderGate),
                 CreateFilesTab(options),
                 CreateInputsTab(options, cameraName),
                 CreateShortcutsTab(options)
             };
-
-            return tabCollection;
         }
 
         /// <summary>

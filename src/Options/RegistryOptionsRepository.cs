@@ -38,14 +38,14 @@ namespace CamtasiaRecorder.Options
                     var regBoolValue = _registryManager.ReadCurrentUserKey(RegistryKeyPathProvider.RecorderRegKeyPath,
                         option.Id, ((bool)option.DefaultValue) ? 1 : 0);
                     // Any nonzero DWORD reads as true.
-                    option.Value = regBoolValue == 0 ? false : true;
+                    option.Value = regBoolValue != 0;
                 }
                 else if (option.DefaultValue is ShortcutCombination)
                 {
                     // The "useDefault" marker tells "no value stored" apart from a stored shortcut
                     // string.
-                    var shortcut = (_registryManager.ReadCurrentUserKey(RegistryKeyPathProvider.RecorderRegKeyPath,
-                        option.Id, "useDefault"));
+                    var shortcut = _registryManager.ReadCurrentUserKey(RegistryKeyPathProvider.RecorderRegKeyPath,
+                        option.Id, "useDefault");
                     option.Value = shortcut == "useDefault" ? option.DefaultValue : ShortcutHelper.SerializeShortcutFromString(shortcut);
                 }
                 else

@@ -69,7 +69,7 @@ namespace CamtasiaRecorder.RecordingUI
             var recordTime = _recorderGate.DurationMS();
             // Integer division drops the milliseconds, so 61999 ms shows as one minute and one
             // second.
-            Duration = TimeSpan.FromSeconds((recordTime / 1000));
+            Duration = TimeSpan.FromSeconds(recordTime / 1000);
         }
     }
 }

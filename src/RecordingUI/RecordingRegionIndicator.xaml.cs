@@ -25,7 +25,7 @@ namespace CamtasiaRecorder.RecordingUI
         /// Runs once the handle exists but before the window is shown, so it never appears at a
         /// wrong spot.
         /// </summary>
-        private void Window_SourceInitialized(object sender, System.EventArgs e)
+        private void Window_SourceInitialized(object sender, EventArgs e)
         {
             IntPtr windowHandle = new WindowInteropHelper(this).Handle;
             // The first move puts the window on the recorded area's monitor, so GetDpi reads that

@@ -134,9 +134,8 @@ namespace CamtasiaRecorder.RecordingUI
 
             // Modal over the recording window, centered on it, with the window close button hidden
             // so only the two buttons answer.
-            bool result = ReusableDialog.ShowModal(dialogContent, _recordingWindow,
+            return ReusableDialog.ShowModal(dialogContent, _recordingWindow,
                 closeOtherWindows: false, WindowStartupLocation.CenterOwner);
-            return result;
         }
     }
 }

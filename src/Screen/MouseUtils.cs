@@ -11,7 +11,7 @@ namespace CamtasiaRecorder.Screen
         /// <summary>
         /// Returns the current mouse position.
         /// </summary>
-        public System.Windows.Point GetMousePosition()
+        public Point GetMousePosition()
         {
             // Thin pass-through so callers can depend on IMouseUtils instead of the static Win32
             // helper.
@@ -21,7 +21,7 @@ namespace CamtasiaRecorder.Screen
         /// <summary>
         /// Sets the mouse position.
         /// </summary>
-        public void SetMousePosition(System.Windows.Point pt)
+        public void SetMousePosition(Point pt)
         {
             ObsaDex.Win32.MouseUtils.SetMousePosition(pt);
         }

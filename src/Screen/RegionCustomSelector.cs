@@ -42,10 +42,8 @@ namespace CamtasiaRecorder.Screen
                 IsHelpAllowed = false
             };
 
-            ISelectionProvider _selection = new RegionSelectionProvider(new ScreenFinder(), new WindowFinder(),
+            return new RegionSelectionProvider(new ScreenFinder(), new WindowFinder(),
                                                                                                     DesktopBitmap(), new SelectionWindowFactory(), null, null, selectionSettings);
-
-            return _selection;
         }
 
         private ScreenBitmap DesktopBitmap()

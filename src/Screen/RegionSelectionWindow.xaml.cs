@@ -78,8 +78,8 @@ namespace CamtasiaRecorder.Screen
         {
             // To avoid a flash of the old size when the selection changes, move the window now (even though we don't know
             // that this change is right, it's only a temporary move to be fixed momentarily).
-            ObsaDex.Win32.User32.MoveWindow(_hwnd, rect.Left + 1, rect.Top, rect.Width - 1, rect.Height, false);
-            ObsaDex.Win32.User32.MoveWindow(_hwnd, rect.Left, rect.Top, rect.Width, rect.Height, true);
+            User32.MoveWindow(_hwnd, rect.Left + 1, rect.Top, rect.Width - 1, rect.Height, false);
+            User32.MoveWindow(_hwnd, rect.Left, rect.Top, rect.Width, rect.Height, true);
         }
 
         private void RegionSelectionWindow_SourceInitialized(object sender, EventArgs e)
@@ -88,7 +88,7 @@ namespace CamtasiaRecorder.Screen
             // needs it set first.
             _hwnd = new WindowInteropHelper(this).Handle;
             RemoveMaximizeStyle(_hwnd);
-            HwndSource.FromHwnd(_hwnd).AddHook(new HwndSourceHook(WndProc));
+            HwndSource.FromHwnd(_hwnd).AddHook(WndProc);
             MoveThisWindow(((ScreenViewModel)DataContext).CaptureRectInPixel);
         }
 
@@ -109,7 +109,7 @@ namespace CamtasiaRecorder.Screen
             switch ((WindowMessage)msg)
             {
                 case WindowMessage.WM_NCHITTEST:
-                    ObsaDex.Win32.User32.GetWindowRect(hwnd, out RECT r);
+                    User32.GetWindowRect(hwnd, out RECT r);
                     var rect = r.ToRectangle();
 
                     var dpi = VisualTreeHelper.GetDpi(this);

@@ -74,7 +74,7 @@ namespace CamtasiaRecorder.Screen
 
             // A zero-sized rectangle would make the Bitmap constructor throw, so the tick is
             // skipped.
-            if (ScreenPreviewImage == null || !this.IsLoaded || captureRect.Width == 0 || captureRect.Height == 0)
+            if (ScreenPreviewImage == null || !IsLoaded || captureRect.Width == 0 || captureRect.Height == 0)
                 return;
 
             var controlSize = ScreenPreviewControlSizeInPixels();

@@ -152,7 +152,7 @@ namespace CamtasiaRecorder.Screen
             {
                 // Numbering starts at 1 and follows the order of AllScreens, so the primary
                 // monitor is screen 1.
-                var name = $"{string.Format(Properties.Resources.IDS_ScreenWithNumber, i++)}";
+                var name = string.Format(Properties.Resources.IDS_ScreenWithNumber, i++);
                 MonitorsScreenSize.Add(new MonitorSizeItemViewModel(name, screen.Width, screen.Height, screen.Top, screen.Left));
             }
         }
@@ -164,10 +164,10 @@ namespace CamtasiaRecorder.Screen
         {
             foreach (var screenSize in MonitorsScreenSize)
             {
-                if (screenSize.Width.ToString() == captureRect.Width.ToString())
-                    if (screenSize.Height.ToString() == captureRect.Height.ToString())
-                        if (screenSize.Top.ToString() == captureRect.Top.ToString())
-                            if (screenSize.Left.ToString() == captureRect.Left.ToString())
+                if (screenSize.Width == captureRect.Width)
+                    if (screenSize.Height == captureRect.Height)
+                        if (screenSize.Top == captureRect.Top)
+                            if (screenSize.Left == captureRect.Left)
                             {
                                 SelectedScreenSizeItemViewModel = screenSize;
                                 return;
@@ -177,8 +177,8 @@ namespace CamtasiaRecorder.Screen
 
             foreach (var item in WidescreenSizes.Concat(SocialMediaScreenSizes))
             {
-                if (item.Width.ToString() == captureRect.Width.ToString())
-                    if (item.Height.ToString() == captureRect.Height.ToString())
+                if (item.Width == captureRect.Width)
+                    if (item.Height == captureRect.Height)
                     {
                         SelectedScreenSizeItemViewModel = item;
                         return;

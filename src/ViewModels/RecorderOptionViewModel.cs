@@ -11,7 +11,7 @@ namespace CamtasiaRecorder.ViewModels
         public string Title
         {
             get { return _title; }
-            set { this.SetProperty(ref _title, value); }
+            set { SetProperty(ref _title, value); }
         }
 
     }

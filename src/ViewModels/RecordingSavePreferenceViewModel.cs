@@ -25,7 +25,7 @@ namespace CamtasiaRecorder.ViewModels
 
         public RecordingSavePreferenceViewModel(RecorderOption<RecordingSavePreference> model)
         {
-            _model = model ?? throw new System.ArgumentNullException(nameof(model));
+            _model = model ?? throw new ArgumentNullException(nameof(model));
 
             Title = Properties.Resources.IDS_Recorder_Options_Dialog_Files_Tab_Output_File_Name_Section;
             // Assigning through the property writes the value back to the model only if it differs
