@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using SystemInterface.Microsoft.Win32;
 using EditionConstantsCS;
+using CamtasiaRecorder.FileManager;
 
 namespace CamtasiaRecorder.Config
 {
@@ -34,9 +35,9 @@ namespace CamtasiaRecorder.Config
             {
                 // A missing value defaults to 1, so system audio is recorded unless it was
                 // explicitly saved as 0; any positive stored number counts as on.
-                RecordSystemAudio = Convert.ToInt32(key.GetValue("RecordSystemAudio", 1)) > 0;
+                RecordSystemAudio = Convert.ToInt32(key.GetValue(RecorderRegistryIdentifiers.REGKEY_RECORD_SYSTEMAUDIO, 1)) > 0;
                 // The default of 200 applies only when the value is absent from the key.
-                DelayMSAfterMask = Convert.ToInt32(key.GetValue("DelayMSAfterMask", 200));
+                DelayMSAfterMask = Convert.ToInt32(key.GetValue(RecorderRegistryIdentifiers.REGKEY_DELAYMS_AFTERMASK, 200));
             }
 
             // The sub-configs are loaded after this key is closed; each one opens its own registry
@@ -52,8 +53,8 @@ namespace CamtasiaRecorder.Config
             {
                 // The flag is stored as an integer 1 or 0, so Load reads it back through
                 // Convert.ToInt32.
-                key.SetValue("RecordSystemAudio", RecordSystemAudio ? 1 : 0);
-                key.SetValue("DelayMSAfterMask", DelayMSAfterMask);
+                key.SetValue(RecorderRegistryIdentifiers.REGKEY_RECORD_SYSTEMAUDIO, RecordSystemAudio ? 1 : 0);
+                key.SetValue(RecorderRegistryIdentifiers.REGKEY_DELAYMS_AFTERMASK, DelayMSAfterMask);
             }
 
             MicrophoneConfig.Save();

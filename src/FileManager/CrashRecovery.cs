@@ -13,8 +13,6 @@ namespace CamtasiaRecorder.FileManager
     /// </summary>
     public class CrashRecovery : ICrashRecovery, ICrashRecoveryState
     {
-        private const string RecoveryRegValName = "CrashRecoveryLocation";
-
         private readonly IRegistry _registry;
         private readonly IDirectory _directory;
         private readonly IRecorderGate _recorderGate;
@@ -42,7 +40,7 @@ namespace CamtasiaRecorder.FileManager
         {
             using (var key = _registry.CurrentUser.CreateSubKey(RegistryKeyPathProvider.RecorderRegKeyPath))
             {
-                key.SetValue(RecoveryRegValName, newValue);
+                key.SetValue(RecorderRegistryIdentifiers.REGKEY_CRASH_RECOVERY_LOCATION, newValue);
             }
         }
 
@@ -52,7 +50,7 @@ namespace CamtasiaRecorder.FileManager
             // value reads as empty.
             using (var key = _registry.CurrentUser.CreateSubKey(RegistryKeyPathProvider.RecorderRegKeyPath))
             {
-                return (string)key.GetValue(RecoveryRegValName, string.Empty);
+                return (string)key.GetValue(RecorderRegistryIdentifiers.REGKEY_CRASH_RECOVERY_LOCATION, string.Empty);
             }
         }
 
@@ -91,8 +89,8 @@ namespace CamtasiaRecorder.FileManager
             // Ensures the folder passed to the gate ends with a separator whether or not the
             // stored value has one, e.g. "C:\t\trecRec" becomes "C:\t\trecRec\".
             var folder = EnsureTrailingDirectorySeparator(GetRecoveryLocationRegKey()); // may have trailing \ or may not
-            var input = Path.Combine(folder, "cs_recording.trec");
-            var output = Path.Combine(folder, "recovered.trec");
+            var input = Path.Combine(folder, RecorderDefines.DefaultTrecName);
+            var output = Path.Combine(folder, RecorderDefines.RecoveredTrecName);
 
             if (!_recorderGate.RecoverRecording(folder, input, output))
             {

@@ -21,7 +21,7 @@ namespace CamtasiaRecorder.FileManager
                 "Camtasia" +
                 NeverTranslateNS.NeverTranslateClass.NeverTranslate(" 20") +
                 "21",
-                "CamtasiaStudio.exe");
+                RecorderDefines.EditorExeName);
         }
 
         public EditorPathProvider(IErrorLogger errorLogger)

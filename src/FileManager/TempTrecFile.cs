@@ -13,8 +13,6 @@ namespace CamtasiaRecorder.FileManager
     /// </summary>
     public class TempTrecFile : ITempTrecFile
     {
-        private const string RecordingDirectoryPrefix = "trecRec";
-
         private readonly IUniqueNameCreator _uniqueNameCreator;
         private readonly IDirectory _directory;
         private readonly IRecorderGate _recorderGate;
@@ -49,7 +47,7 @@ namespace CamtasiaRecorder.FileManager
                 }
             }
 
-            var programTempRecordingFolder = Path.Combine(programTempFolder, RecordingDirectoryPrefix);
+            var programTempRecordingFolder = Path.Combine(programTempFolder, RecorderDefines.TempFolderName);
             // A fresh unique subfolder per recording keeps one recording's files from mixing with
             // a leftover crashed folder.
             var folder = _uniqueNameCreator.GetUniqueDirectory(programTempRecordingFolder, null);
@@ -63,7 +61,7 @@ namespace CamtasiaRecorder.FileManager
             CurrentTempTrecFolder = CreateTempTrecFolder();
             _recorderGate.SetOutputPath(CurrentTempTrecFolder);
 
-            CurrentTempTrecFile = Path.Combine(CurrentTempTrecFolder, "cs_recording.trec");
+            CurrentTempTrecFile = Path.Combine(CurrentTempTrecFolder, RecorderDefines.DefaultTrecName);
             _recorderGate.SetTRECFileName(CurrentTempTrecFile);
         }
 

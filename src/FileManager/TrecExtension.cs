@@ -36,7 +36,7 @@ namespace CamtasiaRecorder.FileManager
             {
                 var extension = Path.GetExtension(_saveFileDialogWrapper.FileName);
                 // The comparison is case-sensitive, so ".TREC" is rejected too.
-                if (extension != ".trec")
+                if (extension != RecorderDefines.RecordingExtension)
                 {
                     _recorderDialogDisplayer.ShowMessage(string.Format(Properties.Resources.IDS_Recorder_Recorder_Save_Prompt_Invalid_Extension, extension), System.Windows.MessageBoxImage.Hand);
                     return CreateFileName();
@@ -62,7 +62,7 @@ namespace CamtasiaRecorder.FileManager
 
             Regex rgx = new Regex(NeverTranslateClass.NeverTranslate("[^a-zA-Z0-9 -]"));
             trecName = rgx.Replace(trecName, NeverTranslateClass.NeverTranslate("-"));
-            return NeverTranslateClass.NeverTranslate("Rec ") + trecName + ".trec";
+            return NeverTranslateClass.NeverTranslate("Rec ") + trecName + RecorderDefines.RecordingExtension;
         }
     }
 }
