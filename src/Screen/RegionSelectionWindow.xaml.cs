@@ -40,7 +40,7 @@ namespace CamtasiaRecorder.Screen
             _eventAggregator = eventAggregator ?? throw new ArgumentNullException(nameof(eventAggregator));
 
             SourceInitialized += RegionSelectionWindow_SourceInitialized;
-            // The subscription is never removed in the shown code.
+            // The subscription is never removed.
             _eventAggregator.GetEvent<MoveSelectionWindowEvent>().Subscribe(MoveThisWindow);
             InitializeComponent();
         }
